@@ -1,0 +1,80 @@
+using UnityEngine;
+using System;
+
+public static class WeeklyPlant
+{
+    public static DayOfWeek FREEDAY = DayOfWeek.Friday;
+
+    public static PlantType plantOfTheWeek
+    {
+        get
+        {
+            System.DateTime startOfYear = new DateTime(DateTime.Now.Year, 1, 1);
+            // Shifts day-of-year so week boundaries fall on FREEDAY. Example: Jan 1 on a Monday
+            // (1), FREEDAY Friday (5), Jan 10 gives 10 + 1 - 5 = 6, week 0.
+            int weekNumber = DateTime.Now.DayOfYear + (int)startOfYear.DayOfWeek - (int)FREEDAY;
+            // Days before the first FREEDAY of the year count on from last year's length, so the
+            // week started in late December keeps its number.
+            if (weekNumber < 1)
+            {
+                if (System.DateTime.IsLeapYear(DateTime.Now.Year - 1))
+                    weekNumber += 366;
+                else
+                    weekNumber += 365;
+            }
+            int weeks = weekNumber / 7;
+            // Week plus year seeds Random, so every player gets the same plant for the same week,
+            // and consecutive years differ.
+            int index = weeks + DateTime.Now.Year;
+            System.Random rand = new System.Random(index);
+            // Enum order and count decide the pick; adding or reordering PlantType changes past
+            // and future weekly plants.
+            PlantType[] values = (PlantType[])System.Enum.GetValues(typeof(PlantType));
+            return values[rand.Next(0, values.Length)];
+        }
+    }
+
+    public static void grant(Nursery nursery, SeedPasser seedpasser, DataPasser datapasser)
+    {
+        if (seedpasser == null)
+            seedpasser = SeedPasser.instance;
+        if (seedpasser.seedCount == null)
+            seedpasser.seedCountInit();
+        if (datapasser == null)
+            datapasser = DataPasser.instance;
+
+        DateTime weekStarted = DateTime.Now.Date;
+        while (weekStarted.DayOfWeek != FREEDAY)
+            weekStarted = weekStarted.AddDays(-1);
+        // Time elapsed since midnight of the most recent FREEDAY, which is today if today is
+        // FREEDAY.
+        TimeSpan weekSinceStart = DateTime.Now - weekStarted;
+        TimeSpan lastFreeSeedlingDeltaTime = DateTime.Now - datapasser.lastFreeSeedling;
+        // A claim made after this week's start is nearer than the week start, so the seed was
+        // already given.
+        if (weekSinceStart > lastFreeSeedlingDeltaTime)
+            return;
+
+        // user doesn't have it yet
+
+        nursery.popupFreeSeedling(plantOfTheWeek);
+
+        // add to inventory
+
+        if (seedpasser.seedCount.ContainsKey(plantOfTheWeek))
+            seedpasser.seedCount[plantOfTheWeek]++;
+        else
+            seedpasser.seedCount.Add(plantOfTheWeek, 1);
+        // Inventory is saved before the claim time; a failure between the two saves leaves the
+        // claim open to repeat.
+        DataManager.SaveSeedCounts(seedpasser);
+
+        {
+            datapasser.lastFreeSeedling = DateTime.Now;
+            DataManager.SaveLocks(datapasser);
+        }
+
+        nursery.markDirty();
+    }
+
+}
