@@ -254,7 +254,7 @@ public class DataManager : MonoBehaviour
 					Dictionary<string, object> d = DPLANTS[pNum].dict;
 					d["variety"] = plants[i].variety;
 
-					plants[pNum].fallUntilPlanted();
+					plants[i].fallUntilPlanted();
 
 					v = plants[i].transform.position;
 					d["posX"] = v.x;

@@ -85,6 +85,7 @@ public class DataPasser : MonoBehaviour
         instance_ = this;
         DontDestroyOnLoad(gameObject);
         process = Process.IDLE;
+        DataManager.LoadLocks(this);
     }
 
     public void beginRepotProcess () {
