@@ -19,6 +19,9 @@ namespace UnityEngine
 		/// <summary>A new run of the game: no objects, no scene, fresh time, input and prefs read from the folder.</summary>
 		public static void Reset(string persistentDataPath)
 		{
+			// As when the process ends: files the last run left open are closed.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			foreach (GameObject go in Engine.all)
 			{
 				foreach (Component c in go.components) c.destroyed = true;
