@@ -81,7 +81,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { S.ints[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { string v; return S.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { S.strings[key] = value; }
-		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.strings.ContainsKey(key); }
 		public static void DeleteAll() { store = new Store(); }
 		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(S)); }
 	}
@@ -95,7 +94,6 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception exception) { Write("Exception: " + exception); }
 	}

@@ -404,7 +404,7 @@ namespace UnityEngine
 
 		// Instantiate: a deep copy of the object's tree; fields are copied as Unity serializes them,
 		// and references into the copied tree point at the copies.
-		internal static Object Clone(Object original, Transform parent)
+		internal static Object Clone(Object original)
 		{
 			if (original is Material m) return new Material(m);
 			if (!(original is GameObject) && !(original is Component))
@@ -412,14 +412,11 @@ namespace UnityEngine
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
-			GameObject root = CloneObject(src, parent, map, pairs);
+			GameObject root = CloneObject(src, null, map, pairs);
 			root.name = src.name + "(Clone)";
 			foreach (KeyValuePair<Component, Component> p in pairs) CopyInto(p.Key, p.Value, map);
-			if (parent == null)
-			{
-				root.transform.lp = src.transform.position;
-				root.transform.lr = src.transform.rotation;
-			}
+			root.transform.lp = src.transform.position;
+			root.transform.lr = src.transform.rotation;
 			if (root.IsLive && root.activeInHierarchy) Activate(root);
 			return (Object)map[original];
 		}
@@ -430,7 +427,6 @@ namespace UnityEngine
 			if (src.transform is RectTransform) ReplaceTransform(dst, new RectTransform());
 			dst.activeSelfField = src.activeSelfField;
 			dst.tag = src.tag;
-			dst.layer = src.layer;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			pairs.Add(new KeyValuePair<Component, Component>(src.transform, dst.transform));

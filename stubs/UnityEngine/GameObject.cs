@@ -12,22 +12,17 @@ namespace UnityEngine
 		internal bool isAsset;
 		internal bool persistent;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			Transform t = new Transform();
 			t.go = this;
-			this.components.Add(t);
+			components.Add(t);
 			Engine.all.Add(this);
-			foreach (Type type in components) AddComponent(type);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy
 		{
@@ -49,8 +44,6 @@ namespace UnityEngine
 				if (activeInHierarchy && IsLive) Engine.Activate(this);
 			}
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 

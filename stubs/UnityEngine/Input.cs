@@ -17,9 +17,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, D = 100, S = 115, W = 119,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+		None = 0, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274
 	}
 
 	public static class Input

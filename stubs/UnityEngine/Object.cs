@@ -32,27 +32,13 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t = 0f) { Engine.QueueDestroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.persistent = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			T copy = (T)Engine.Clone(original, null);
-			Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return copy;
-		}
-
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 

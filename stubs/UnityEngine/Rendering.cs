@@ -293,10 +293,7 @@ namespace UnityEngine
 		public string text { get; private set; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Resources
 	{

@@ -55,8 +55,6 @@ namespace UnityEngine.SceneManagement
 			sceneLoaded = null;
 		}
 
-		public static int sceneCountInBuildSettings { get { return buildList.Count; } }
-
 		public static Scene GetActiveScene() { return active; }
 
 		public static void LoadScene(int sceneBuildIndex)

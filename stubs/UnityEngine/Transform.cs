@@ -7,8 +7,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		[NonSerialized] internal Transform _parent;
@@ -20,12 +18,9 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 
@@ -71,18 +66,9 @@ namespace UnityEngine
 			return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
 		}
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public void Rotate(Vector3 eulers) { lr = lr * Quaternion.Euler(eulers); }
+		public void Rotate(Vector3 axis, float angle) { lr = lr * Quaternion.AngleAxis(angle, axis); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -99,18 +85,10 @@ namespace UnityEngine
 			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-
 		public Transform Find(string n)
 		{
 			foreach (Transform c in children) if (c.name == n) return c;
 			return null;
-		}
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t._parent) if (t == p) return true;
-			return false;
 		}
 
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }

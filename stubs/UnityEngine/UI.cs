@@ -73,7 +73,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
 		public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
 	}
 }
