@@ -131,15 +131,16 @@ namespace UnityEngine
 				if (all[i].IsLive) yield return all[i];
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		/// <summary>The components of active scene objects, as FindObjectOfType sees them.</summary>
+		internal static IEnumerable<T> ActiveComponents<T>()
 		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject go in LiveObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
-						if (c is MonoBehaviour mb) list.Add(mb);
-			return list;
+						if (c is T t && !c.destroyed) yield return t;
 		}
+
+		static List<MonoBehaviour> Behaviours() { return new List<MonoBehaviour>(ActiveComponents<MonoBehaviour>()); }
 
 		static bool Runnable(MonoBehaviour mb)
 		{
@@ -163,10 +164,7 @@ namespace UnityEngine
 			RunRoutines();
 			RunInvokes();
 			foreach (MonoBehaviour mb in live) if (Runnable(mb) && mb.started) Call(mb, "LateUpdate");
-			foreach (GameObject go in LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is Animator a && a.enabled) a.time += a.speed * Time.deltaTime;
+			foreach (Animator a in ActiveComponents<Animator>()) if (a.enabled) a.time += a.speed * Time.deltaTime;
 			for (int i = 0; i < doomed.Count; i++)
 				if (doomed[i].Value <= Time.time)
 				{

@@ -44,22 +44,12 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			foreach (Component c in Engine.ActiveComponents<Component>())
+				if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> found = new List<T>();
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is T t && !c.destroyed) found.Add(t);
-			return found.ToArray();
-		}
+		public static T[] FindObjectsOfType<T>() where T : Object { return new List<T>(Engine.ActiveComponents<T>()).ToArray(); }
 	}
 
 	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }

@@ -54,10 +54,8 @@ namespace UnityEngine
 	{
 		static IEnumerable<SphereCollider> Spheres()
 		{
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is SphereCollider s && s.enabled) yield return s;
+			foreach (SphereCollider s in Engine.ActiveComponents<SphereCollider>())
+				if (s.enabled) yield return s;
 		}
 
 		public static bool CheckCapsule(Vector3 start, Vector3 end, float radius)

@@ -133,14 +133,12 @@ namespace UnityEngine
 			get
 			{
 				Camera any = null;
-				foreach (GameObject go in Engine.LiveObjects())
-					if (go.activeInHierarchy)
-						foreach (Component c in go.components)
-							if (c is Camera cam && cam.enabled)
-							{
-								if (go.tag == "MainCamera") return cam;
-								if (any == null) any = cam;
-							}
+				foreach (Camera cam in Engine.ActiveComponents<Camera>())
+					if (cam.enabled)
+					{
+						if (cam.tag == "MainCamera") return cam;
+						if (any == null) any = cam;
+					}
 				return any;
 			}
 		}

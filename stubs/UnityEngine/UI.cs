@@ -51,10 +51,9 @@ namespace UnityEngine.EventSystems
 			{
 				Touch t = Input.GetTouch(i);
 				if (t.fingerId != pointerId) continue;
-				foreach (GameObject go in Engine.LiveObjects())
+				foreach (Image image in Engine.ActiveComponents<Image>())
 				{
-					Image image = go.activeInHierarchy ? go.GetComponent<Image>() : null;
-					Canvas canvas = image != null && image.enabled ? go.GetComponentInParent<Canvas>() : null;
+					Canvas canvas = image.enabled ? image.gameObject.GetComponentInParent<Canvas>() : null;
 					if (canvas != null && canvas.enabled && RectTransformUtility.RectangleContainsScreenPoint(image.rectTransform, t.position)) return true;
 				}
 			}
