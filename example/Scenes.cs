@@ -24,7 +24,7 @@ public static class Scenes
 			case "PlantSelection": SelectionScene(); PlantSelectionScene(); break;
 			case "Pot": PotScene(); break;
 			case "Nursery": NurseryScene(); break;
-			case "LostDataRecap": new GameObject("Back").AddComponent<BackToLoadLevel>(); break;
+			case "LostDataRecap": LostDataRecapScene(); break;
 		}
 	}
 
@@ -39,7 +39,7 @@ public static class Scenes
 
 	static void BootScene()
 	{
-		new GameObject("DataPasser").AddComponent<DataPasser>();
+		new GameObject("DataPasser").AddComponent<DataPasser>().EnviromentNumber = -1;
 		new GameObject("SeedPasser").AddComponent<SeedPasser>();
 		GameObject android = new GameObject("AndroidSettings");
 		GameObject closeApp = MakeCanvas(android.transform, "CloseAppCanvas");
@@ -64,6 +64,15 @@ public static class Scenes
 		preview.AddComponent<PlantLoop>()._colorOptions = new ColorOption[] { Colour(), Colour() };
 	}
 
+	static void LostDataRecapScene()
+	{
+		GameObject canvas = MakeCanvas(null, "LostDataRecapCanvas");
+		MakeButton(canvas.transform, "BackToPot", 0, -580, canvas.AddComponent<BackToLoadLevel>().loadPotScene);
+	}
+
+	/// <summary>The flower's animator controller: the Flower clip moves on to Die when it ends.</summary>
+	static readonly RuntimeAnimatorController flowerController = new RuntimeAnimatorController { exitTransitions = { { "Flower", "Die" } } };
+
 	public static Plant PlantPrefab(PlantType type)
 	{
 		GameObject root = EngineHost.Prefab(type.ToString());
@@ -83,6 +92,7 @@ public static class Scenes
 		PlantFlower plantFlower = flower.AddComponent<PlantFlower>();
 		plantFlower.variety = type;
 		plantFlower.flower = flower.AddComponent<Animator>();
+		plantFlower.flower.runtimeAnimatorController = flowerController;
 		flower.SetActive(false);
 		return plant;
 	}
@@ -171,6 +181,10 @@ public static class Scenes
 		rename.typingBox = MakeImage(menu.transform, "TypingBox", 0, 480, 400, 60);
 		rename.cursor = MakeImage(rename.typingBox.transform, "Cursor", 0, 0, 4, 40);
 		MakeButton(menu.transform, "RenameButton", 300, -580, rename.startTyping);
+		MakeButton(menu.transform, "Water", -300, -480, selector.spritzSelection);
+		MakeButton(menu.transform, "Repot", -150, -480, ui.beginRepotProcess);
+		MakeButton(menu.transform, "Environment", 0, -480, ui.beginEnviromentProcess);
+		MakeButton(menu.transform, "ResetView", 150, -480, () => view.resetView());
 
 		DayManager day = new GameObject("DayManager").AddComponent<DayManager>();
 		day.skybox = skybox;
@@ -192,6 +206,7 @@ public static class Scenes
 		restart.background = MakeImage(menu.transform, "RestartBackground", 0, 0, 720, 1280);
 		restart.background.enabled = false;
 		restart.button = MakeButton(menu.transform, "Restart", 300, 580, restart.openConfirmation).gameObject;
+		restart.button.SetActive(false);
 		restart.rest = MakeButton(menu.transform, "ConfirmRestart", 0, 0, restart.beginRestartProcess).gameObject;
 		restart.rest.SetActive(false);
 	}
@@ -210,6 +225,8 @@ public static class Scenes
 		replenish.cullingMask = MakeImage(panel.transform, "CullingMask", -285, 0, 150, 900);
 		replenish.upArrow = MakeImage(panel.transform, "UpArrow", -285, 480, 60, 40);
 		replenish.downArrow = MakeImage(panel.transform, "DownArrow", -285, -480, 60, 40);
+		replenish.upArrow.gameObject.AddComponent<Button>().onClick.AddListener(replenish.buttonScrollUp);
+		replenish.downArrow.gameObject.AddComponent<Button>().onClick.AddListener(replenish.buttonScrollDown);
 		replenish.seedCountTextBox = MakeLabel(panel.transform, "SeedCount", 0, 400);
 		replenish.noPlantNotice = MakeLabel(panel.transform, "NoPlantNotice", 0, 300);
 		replenish.plantName = MakeLabel(panel.transform, "PlantName", 0, 350);

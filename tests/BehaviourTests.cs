@@ -85,8 +85,9 @@ public class BehaviourTests : Game
 			bg.AddComponent<Background>();
 		});
 		Assert.True(Vector3.Angle(board.transform.forward, Vector3.back) < 0.1f);
-		Frames(1);
 		Quaternion before = star.transform.localRotation;
+		Frames(1);
+		Assert.Equal(0f, Quaternion.Angle(before, star.transform.localRotation)); // the parent stands still
 		bg.transform.localRotation = Quaternion.AngleAxis(10, Vector3.up);
 		cam.transform.position = new Vector3(10, 0, 0);
 		Frames(1);

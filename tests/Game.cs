@@ -42,6 +42,12 @@ public abstract class Game : IDisposable
 		get { return SceneManager.GetActiveScene().name; }
 	}
 
+	/// <summary>Presses a button of the Pot menu.</summary>
+	protected static void Click(DataManager d, string name)
+	{
+		d.menu.transform.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
 	protected static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++) EngineHost.Frame();

@@ -8,7 +8,6 @@ public class PotTests : Game
 	static Plant[] Plants(DataManager d) { return d.plantParent.GetComponentsInChildren<Plant>(); }
 	static float Mod(float w) { return (1 - Mathf.Cos((w - 1) / 20)) / 1.8f; }
 	static float Fade(Plant p) { return p.GetComponentInChildren<SkinnedMeshRenderer>().materials[0].GetFloat("_PctDead"); }
-	static void Click(DataManager d, string name) { d.menu.transform.Find(name).GetComponent<Button>().onClick.Invoke(); }
 	static Vector2 At(Vector3 w, float dx = 0, float dy = 0) { Vector3 s = Camera.main.WorldToScreenPoint(w); return new Vector2(s.x + dx, s.y + dy); }
 	static Touch T(Vector2 p, TouchPhase ph, float dx = 0) { return new Touch { position = p, phase = ph, deltaPosition = new Vector2(dx, 0) }; }
 	static void Feed(int n, params Touch[] t) { for (int i = 0; i < n; i++) { EngineHost.SetTouches(t); EngineHost.Frame(); } }
@@ -23,11 +22,23 @@ public class PotTests : Game
 	}
 	DataManager Pot() { Random.InitState(7); return NewPot(); }
 
-	[Fact] // job 5: water falls at THIRST_RATE an hour, scaled by the growth curve of water
-	public void PlantDrinks()
+	[Fact] // job 5: Water spritzes the selected plant and saves, not the pot; water falls at THIRST_RATE an hour, scaled by the growth curve of water
+	public void PlantIsWateredAndDrinks()
 	{
-		Plant p = Plants(Pot())[0];
-		p.water = 50;
+		DataManager d = Pot();
+		Plant p = Plants(d).OrderBy(x => x.transform.position.z).First();
+		p.water = 25;
+		Feed(1, T(At(p.transform.position), TouchPhase.Ended));
+		string save = System.IO.Path.Combine(folder, "planterInfo.dat");
+		System.IO.File.SetLastWriteTime(save, System.DateTime.Now.AddHours(-1));
+		Click(d, "Water"); Frames(3);
+		Assert.Equal(50, p.water, 3);
+		Assert.True(System.IO.File.GetLastWriteTime(save) > System.DateTime.Now.AddMinutes(-1));
+		Feed(1, T(At(Free(d, 1.5f) - Vector3.up), TouchPhase.Ended));
+		Assert.Same(d.potMama, d.selector.currentSelection);
+		float[] before = Plants(d).Select(x => x.water).ToArray();
+		Click(d, "Water");
+		Assert.Equal(before, Plants(d).Select(x => x.water));
 		EngineHost.Frame(3600f);
 		Assert.Equal(50 - p.THIRST_RATE * Mod(50), p.water, 3);
 		Assert.False(p.isDead);
@@ -67,18 +78,18 @@ public class PotTests : Game
 		Assert.True(p.animator.GetCurrentAnimatorStateInfo(0).IsName("Die") && p.hasMatured);
 	}
 
-	[Fact] // a flower on a grown plant plays, holds once it reaches Die, and after a reload within 6 days wilts
+	[Fact] // a flower on a grown plant plays to its end, moves on to Die and holds there, and after a reload within 6 days wilts
 	public void FlowerHoldsThenWilts()
 	{
 		DataManager d = Pot();
 		Plant p = Plants(d)[0];
-		p.hasMatured = true; p.plantFlower.growthPct = 0.5f; p.water = 50;
+		p.hasMatured = true; p.plantFlower.growthPct = 0.9999f; p.water = 50;
 		p.setup(false);
 		Frames(1);
 		Animator f = p.plantFlower.flower;
-		Assert.True(p.plantFlower.gameObject.activeSelf && f.speed > 0);
-		f.Play("Die", 0, 0); Frames(1); // the controller's own Flower-to-Die transition
-		Assert.True(p.plantFlower.matureFlower);
+		Assert.True(p.plantFlower.gameObject.activeSelf && f.speed > 0 && f.GetCurrentAnimatorStateInfo(0).IsName("Flower"));
+		EngineHost.Frame(60f); Frames(3); // the Flower clip ends and the controller moves on to Die
+		Assert.True(p.plantFlower.matureFlower && f.GetCurrentAnimatorStateInfo(0).IsName("Die"));
 		Assert.Equal(0, f.speed);
 		d.Save(); Frames(3);
 		p = Plants(Resume()).Single(x => x.plantFlower.gameObject.activeSelf);
@@ -147,9 +158,9 @@ public class PotTests : Game
 		float top = ui.plants[0].anchoredPosition.y;
 		Assert.Equal(top - 95, ui.plants[1].anchoredPosition.y);
 		Assert.True(ui.downArrow.enabled && !ui.upArrow.enabled);
-		ui.buttonScrollUp();
+		ui.upArrow.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(top, ui.plants[0].anchoredPosition.y);
-		ui.buttonScrollDown(); Frames(1);
+		ui.downArrow.GetComponent<Button>().onClick.Invoke(); Frames(1);
 		Assert.Equal(top + 10, ui.plants[0].anchoredPosition.y);
 		Assert.True(ui.upArrow.enabled);
 	}
@@ -169,7 +180,7 @@ public class PotTests : Game
 	[Fact] // a drag near the centre pans, clamped to 5 units, and comes home on release; a pinch zooms within 6..20; reset returns to 12
 	public void PanPinchAndReset()
 	{
-		Pot();
+		DataManager d = Pot();
 		Transform rig = Camera.main.transform.parent, cam = Camera.main.transform;
 		Vector2 c = At(new Vector3(0, 1, 0));
 		Feed(1, T(c, TouchPhase.Began));
@@ -181,7 +192,7 @@ public class PotTests : Game
 		Assert.Equal(-20, cam.localPosition.z, 1);
 		Feed(200, T(new Vector2(300, 640), TouchPhase.Moved, -50), T(new Vector2(420, 640), TouchPhase.Moved, 50));
 		Assert.Equal(-6, cam.localPosition.z, 1);
-		cam.GetComponent<CameraViewSetter>().resetView(); Frames(100);
+		Click(d, "ResetView"); Frames(100);
 		Assert.Equal(-12, cam.localPosition.z, 1);
 	}
 

@@ -126,7 +126,7 @@ public class SaveTests : Game
 		Assert.Equal("LostDataRecap", Scene);
 		Assert.Equal(File.ReadAllBytes(F("planterInfo_BackupA.dat")), File.ReadAllBytes(F("planterInfo.dat")));
 		Assert.Equal("not a save", File.ReadAllText(F("planterInfo_back.dat")));
-		Find<BackToLoadLevel>().loadPotScene(); Frames(2);
+		Find<BackToLoadLevel>().GetComponentInChildren<Button>().onClick.Invoke(); Frames(2);
 		Assert.Equal(count, Plants(Find<DataManager>()).Length);
 	}
 
@@ -172,26 +172,39 @@ public class SaveTests : Game
 		Assert.True(DataPasser.instance.hasCatKey);
 	}
 
-	[Fact] // job 4: environment 2 keeps its own save slot and gets the cat prefab
-	public void EnvironmentTwoHasOwnSlotAndCat()
+	[Fact] // job 4: environments 2 and 1 keep their own save slots and get the cat and the grove
+	public void EnvironmentsHaveOwnSlotsAndProps()
 	{
 		Boot(); DataPasser.instance.EnviromentNumber = 2; Scenes.MakePicks(1, 4, "Cats"); Frames(5);
 		Assert.True(File.Exists(F("planterInfo2.dat")) && !File.Exists(F("planterInfo.dat")));
-		Assert.True(Has("CatHead(Clone)") && !Has("Apartments(Clone)"));
+		Assert.True(Has("CatHead(Clone)") && !Has("Apartments(Clone)") && !Has("Grove(Clone)"));
+		DataPasser.instance.EnviromentNumber = 1; Go("Pot"); Frames(3);
+		Assert.True(File.Exists(F("planterInfo1.dat")) && Has("Grove(Clone)") && !Has("CatHead(Clone)"));
 	}
 
-	[Fact] // job 4: with no environment asked for, the newest slot is taken (with its props)
+	[Fact] // job 4: Environment leads to the picked slot (with its props); a new run takes the newest slot; Back from an environment pick returns to the slot it left
 	public void NewestSlotIsTakenWhenNoneAsked()
 	{
-		NewPot(1, 4, "Home");
+		DataManager d = NewPot(1, 4, "Home");
 		DataPasser dp = DataPasser.instance;
-		dp.beginEnviromentProcess(); dp.EnviromentNumber = 3; dp.PotName = "Urban"; Go("Pot"); Frames(3);
+		Click(d, "Environment"); Frames(2);
+		Assert.Equal("PotSelection", Scene);
+		Assert.Equal(DataPasser.Process.ENVIROMENT, dp.process);
+		dp.EnviromentNumber = 3; dp.PotName = "Urban"; Go("Pot"); Frames(3);
 		Assert.True(File.Exists(F("planterInfo3.dat")) && Has("Apartments(Clone)"));
-		Restart(); Boot(); DataPasser.instance.EnviromentNumber = -1; Frames(1);
-		Assert.Equal(3, DataPasser.instance.EnviromentNumber);
+		Restart(); Boot(); Frames(1);
+		dp = DataPasser.instance;
+		Assert.Equal(3, dp.EnviromentNumber);
 		Assert.Equal("Urban", Find<DataManager>().potNameTextBox.text);
+		Click(Find<DataManager>(), "Environment"); Frames(2);
+		dp.EnviromentNumber = 0; dp.PotName = "Home"; Go("Pot");
+		Assert.False(Has("Apartments(Clone)"));
+		Click(Find<DataManager>(), "Environment"); Frames(2);
+		Find<Back>().backPressed(); Frames(2);
+		Assert.Equal(0, dp.EnviromentNumber);
+		Assert.False(Has("Apartments(Clone)"));
 		File.SetLastWriteTime(F("planterInfo3.dat"), DateTime.Now.AddHours(-1));
-		Restart(); Boot(); DataPasser.instance.EnviromentNumber = -1; Frames(1);
+		Restart(); Boot(); Frames(1);
 		Assert.Equal(0, DataPasser.instance.EnviromentNumber);
 		Assert.Equal("Home", Find<DataManager>().potNameTextBox.text);
 		Assert.False(Has("Apartments(Clone)"));
@@ -204,19 +217,24 @@ public class SaveTests : Game
 		DataManager d = Resume();
 		string[] before = Look(d);
 		DataPasser dp = DataPasser.instance;
-		dp.beginRepotProcess(); dp.PotSelection = 3; dp.PotName = "New";
+		Click(d, "Repot"); Frames(2);
+		Assert.Equal("PotSelection", Scene);
+		Assert.Equal(DataPasser.Process.REPOT, dp.process);
+		dp.PotSelection = 3; dp.PotName = "New";
 		Go("NameSelection"); Find<Back>().backPressed(); Frames(2);
 		Assert.Equal("Pot", Scene);
 		Assert.Equal(DataPasser.Process.IDLE, dp.process);
 		Assert.Equal("Old", dp.PotName);
 		Assert.Equal(0, Find<DataManager>().potAnimator.potType);
-		dp.beginRepotProcess(); dp.PotSelection = 3; dp.PotName = "New"; Go("Pot");
+		Click(Find<DataManager>(), "Repot"); Frames(2);
+		dp.PotSelection = 3; dp.PotName = "New"; Go("Pot");
 		d = Find<DataManager>();
 		Assert.Equal(before, Look(d));
 		Assert.Equal(2, d.potAnimator.potType);
 		Assert.Equal("New", d.potNameTextBox.text);
-		dp.beginEnviromentProcess(); dp.EnviromentNumber = 2;
-		Go("PotSelection"); Find<Back>().backPressed(); Frames(2);
+		Click(d, "Environment"); Frames(2);
+		dp.EnviromentNumber = 2;
+		Find<Back>().backPressed(); Frames(2);
 		Assert.Equal("Pot", Scene);
 		Assert.Equal(0, dp.EnviromentNumber);
 		Go("NameSelection"); Find<Back>().backPressed(); Frames(2);
@@ -227,8 +245,11 @@ public class SaveTests : Game
 	public void RestartOfferedWhenAllDeadAndMakesNewPot()
 	{
 		UnityEngine.Random.InitState(2);
-		DataManager d = NewPot(1, 4, "Old");
+		Boot(); Scenes.MakePicks(1, 4, "Old"); EngineHost.Frame();
 		RestartPotConfirmation r = Find<RestartPotConfirmation>();
+		Assert.False(r.button.activeSelf); // hidden from the first frame of a pot of living plants
+		Frames(4);
+		DataManager d = Find<DataManager>();
 		Plant[] p = Plants(d);
 		for (int i = 1; i < p.Length; i++) p[i].water = 0;
 		Frames(40);

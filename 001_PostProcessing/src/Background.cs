@@ -15,6 +15,7 @@ public class Background : MonoBehaviour
 			if (t != transform)
 				bgElements.Add (t);
 		}
+		lastRot = transform.localRotation;
 	}
 
 	Quaternion lastRot;

@@ -96,8 +96,8 @@ public class DataManager : MonoBehaviour
 		}else{
 			string s =	saveName.Replace( "/planterInfo", string.Empty);
 			dataPasser.EnviromentNumber = int.Parse(s.Replace( ".dat", string.Empty));
-			dataPasser.originalEnviromentNumber = dataPasser.EnviromentNumber;
 		}
+		dataPasser.originalEnviromentNumber = dataPasser.EnviromentNumber;
 
 		plantManager = FindObjectOfType<PlantManager>();
 		grassManager = FindObjectOfType<GrassManager>();
@@ -165,6 +165,10 @@ public class DataManager : MonoBehaviour
 
 		}
 
+		if(saveName == "/planterInfo1.dat") //make the grove
+		{
+			UnityEngine.Object.Instantiate(prefabGrove);
+		}
 		if(saveName == "/planterInfo2.dat") //make cat head
 		{
 			UnityEngine.Object.Instantiate(prefabCats);

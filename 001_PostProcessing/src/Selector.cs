@@ -83,4 +83,15 @@ public class Selector : MonoBehaviour
 	{
 		return currentSelection != null && currentSelection.GetComponent<Plant>() != null;
 	}
+
+	/// <summary>
+	/// The Pot menu's water button: spritzes the selected plant; the pot or no selection takes none.
+	/// </summary>
+	public void spritzSelection()
+	{
+		if(isSelectionPlant())
+		{
+			currentSelection.GetComponent<Plant>().spritz();
+		}
+	}
 }

@@ -63,6 +63,22 @@ public class UIManager : MonoBehaviour
 		GetComponent<DataManager>().Save();
 	}
 
+	/// <summary>
+	/// The Pot menu's repot and environment buttons start their flow as the restart does: the
+	/// DataPasser's process, then PotSelection.
+	/// </summary>
+	public void beginRepotProcess()
+	{
+		FindObjectOfType<DataPasser>().beginRepotProcess();
+		SceneManager.LoadScene("PotSelection");
+	}
+
+	public void beginEnviromentProcess()
+	{
+		FindObjectOfType<DataPasser>().beginEnviromentProcess();
+		SceneManager.LoadScene("PotSelection");
+	}
+
 	/// Called by DataManager after every finished save.
 	public void nurseryHelper()
 	{

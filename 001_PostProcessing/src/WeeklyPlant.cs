@@ -10,12 +10,13 @@ public static class WeeklyPlant
         get
         {
             System.DateTime startOfYear = new DateTime(DateTime.Now.Year, 1, 1);
-            // Shifts day-of-year so week boundaries fall on FREEDAY. Example: Jan 1 on a Monday
-            // (1), FREEDAY Friday (5), Jan 10 gives 10 + 1 - 5 = 6, week 0.
-            int weekNumber = DateTime.Now.DayOfYear + (int)startOfYear.DayOfWeek - (int)FREEDAY;
+            // Shifts day-of-year, counted from 0, so week boundaries fall on FREEDAY. Example: Jan 1
+            // on a Monday (1), FREEDAY Friday (5), Jan 10 gives 9 + 1 - 5 = 5, week 0; Friday
+            // Jan 12 gives 7, week 1.
+            int weekNumber = DateTime.Now.DayOfYear - 1 + (int)startOfYear.DayOfWeek - (int)FREEDAY;
             // Days before the first FREEDAY of the year count on from last year's length, so the
             // week started in late December keeps its number.
-            if (weekNumber < 1)
+            if (weekNumber < 0)
             {
                 if (System.DateTime.IsLeapYear(DateTime.Now.Year - 1))
                     weekNumber += 366;

@@ -164,7 +164,7 @@ namespace UnityEngine
 			RunRoutines();
 			RunInvokes();
 			foreach (MonoBehaviour mb in live) if (Runnable(mb) && mb.started) Call(mb, "LateUpdate");
-			foreach (Animator a in ActiveComponents<Animator>()) if (a.enabled) a.time += a.speed * Time.deltaTime;
+			foreach (Animator a in ActiveComponents<Animator>()) if (a.enabled) a.Advance(Time.deltaTime);
 			for (int i = 0; i < doomed.Count; i++)
 				if (doomed[i].Value <= Time.time)
 				{

@@ -1,7 +1,8 @@
 // Stand-in for Unity's rendering and animation types (not Unity's code, and no renderer): materials
 // keep colours and floats by name, renderers hand out their own material instances, the camera
 // turns screen points into rays, screenshots are blank PNGs, and an Animator only keeps a state's
-// name and normalized time (every clip lasts one second).
+// name and normalized time (every clip lasts one second), following its controller's exit
+// transitions.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -303,7 +304,11 @@ namespace UnityEngine
 		public static float volume = 1f;
 	}
 
-	public class RuntimeAnimatorController : Object { }
+	/// <summary>A controller asset: the host lists each state's exit transition, taken when the state's normalized time reaches 1.</summary>
+	public class RuntimeAnimatorController : Object
+	{
+		public readonly Dictionary<string, string> exitTransitions = new Dictionary<string, string>();
+	}
 
 	public class Animator : Behaviour
 	{
@@ -320,6 +325,17 @@ namespace UnityEngine
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state, time); }
+
+		internal void Advance(float deltaTime)
+		{
+			time += speed * deltaTime;
+			string next;
+			if (time >= 1f && runtimeAnimatorController != null && runtimeAnimatorController.exitTransitions.TryGetValue(state, out next))
+			{
+				state = next;
+				time -= 1f;
+			}
+		}
 
 		public void StopPlayback() { }
 	}
