@@ -187,7 +187,7 @@ public class SaveTests : Game
 	{
 		DataManager d = NewPot(1, 4, "Home");
 		DataPasser dp = DataPasser.instance;
-		Click(d, "Environment"); Frames(2);
+		Click(d, "Environment"); Frames(3);
 		Assert.Equal("PotSelection", Scene);
 		Assert.Equal(DataPasser.Process.ENVIROMENT, dp.process);
 		dp.EnviromentNumber = 3; dp.PotName = "Urban"; Go("Pot"); Frames(3);
@@ -196,10 +196,12 @@ public class SaveTests : Game
 		dp = DataPasser.instance;
 		Assert.Equal(3, dp.EnviromentNumber);
 		Assert.Equal("Urban", Find<DataManager>().potNameTextBox.text);
-		Click(Find<DataManager>(), "Environment"); Frames(2);
+		Play(Find<DataManager>()); // the menu shows once playback is over
+		Click(Find<DataManager>(), "Environment"); Frames(3);
 		dp.EnviromentNumber = 0; dp.PotName = "Home"; Go("Pot");
 		Assert.False(Has("Apartments(Clone)"));
-		Click(Find<DataManager>(), "Environment"); Frames(2);
+		Play(Find<DataManager>());
+		Click(Find<DataManager>(), "Environment"); Frames(3);
 		Find<Back>().backPressed(); Frames(2);
 		Assert.Equal(0, dp.EnviromentNumber);
 		Assert.False(Has("Apartments(Clone)"));
@@ -217,7 +219,8 @@ public class SaveTests : Game
 		DataManager d = Resume();
 		string[] before = Look(d);
 		DataPasser dp = DataPasser.instance;
-		Click(d, "Repot"); Frames(2);
+		Play(d); // the menu shows once playback is over
+		Click(d, "Repot"); Frames(3);
 		Assert.Equal("PotSelection", Scene);
 		Assert.Equal(DataPasser.Process.REPOT, dp.process);
 		dp.PotSelection = 3; dp.PotName = "New";
@@ -226,17 +229,23 @@ public class SaveTests : Game
 		Assert.Equal(DataPasser.Process.IDLE, dp.process);
 		Assert.Equal("Old", dp.PotName);
 		Assert.Equal(0, Find<DataManager>().potAnimator.potType);
-		Click(Find<DataManager>(), "Repot"); Frames(2);
+		Play(Find<DataManager>());
+		Click(Find<DataManager>(), "Repot"); Frames(3);
 		dp.PotSelection = 3; dp.PotName = "New"; Go("Pot");
 		d = Find<DataManager>();
 		Assert.Equal(before, Look(d));
 		Assert.Equal(2, d.potAnimator.potType);
 		Assert.Equal("New", d.potNameTextBox.text);
-		Click(d, "Environment"); Frames(2);
+		Play(d); // the repot is saved on the way out, well before the autosave
+		Click(d, "Environment"); Frames(3);
+		Assert.Equal("PotSelection", Scene);
 		dp.EnviromentNumber = 2;
 		Find<Back>().backPressed(); Frames(2);
 		Assert.Equal("Pot", Scene);
 		Assert.Equal(0, dp.EnviromentNumber);
+		d = Find<DataManager>();
+		Assert.Equal(2, d.potAnimator.potType);
+		Assert.Equal("New", d.potNameTextBox.text);
 		Go("NameSelection"); Find<Back>().backPressed(); Frames(2);
 		Assert.Equal("PlantSelection", Scene);
 	}

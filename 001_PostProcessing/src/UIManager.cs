@@ -18,6 +18,7 @@ public class UIManager : MonoBehaviour
 
 	public bool newGame = false;
 	public bool justSavedForNursery = false;
+	string sceneAfterSave;
 
 	/// <summary>
 	/// Nothing here opens another menu, so it is the seedling panel or STILL.
@@ -59,24 +60,31 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void goToNursery()
 	{
-		justSavedForNursery = true;
-		GetComponent<DataManager>().Save();
+		saveThenLoad("Nursery");
 	}
 
 	/// <summary>
-	/// The Pot menu's repot and environment buttons start their flow as the restart does: the
-	/// DataPasser's process, then PotSelection.
+	/// The Pot menu's repot and environment buttons start their flow as the restart does, but
+	/// leave the pot as the nursery button does: the DataPasser's process, a save, then PotSelection.
 	/// </summary>
 	public void beginRepotProcess()
 	{
 		FindObjectOfType<DataPasser>().beginRepotProcess();
-		SceneManager.LoadScene("PotSelection");
+		saveThenLoad("PotSelection");
 	}
 
 	public void beginEnviromentProcess()
 	{
 		FindObjectOfType<DataPasser>().beginEnviromentProcess();
-		SceneManager.LoadScene("PotSelection");
+		saveThenLoad("PotSelection");
+	}
+
+	/// justSavedForNursery marks a save that leaves the pot for sceneAfterSave when it has finished.
+	void saveThenLoad(string scene)
+	{
+		sceneAfterSave = scene;
+		justSavedForNursery = true;
+		GetComponent<DataManager>().Save();
 	}
 
 	/// Called by DataManager after every finished save.
@@ -84,7 +92,7 @@ public class UIManager : MonoBehaviour
 	{
 		if(justSavedForNursery)
 		{
-			SceneManager.LoadScene("Nursery");
+			SceneManager.LoadScene(sceneAfterSave);
 		}
 	}
 

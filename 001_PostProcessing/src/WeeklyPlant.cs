@@ -9,24 +9,16 @@ public static class WeeklyPlant
     {
         get
         {
-            System.DateTime startOfYear = new DateTime(DateTime.Now.Year, 1, 1);
-            // Shifts day-of-year, counted from 0, so week boundaries fall on FREEDAY. Example: Jan 1
-            // on a Monday (1), FREEDAY Friday (5), Jan 10 gives 9 + 1 - 5 = 5, week 0; Friday
-            // Jan 12 gives 7, week 1.
-            int weekNumber = DateTime.Now.DayOfYear - 1 + (int)startOfYear.DayOfWeek - (int)FREEDAY;
-            // Days before the first FREEDAY of the year count on from last year's length, so the
-            // week started in late December keeps its number.
-            if (weekNumber < 0)
-            {
-                if (System.DateTime.IsLeapYear(DateTime.Now.Year - 1))
-                    weekNumber += 366;
-                else
-                    weekNumber += 365;
-            }
-            int weeks = weekNumber / 7;
-            // Week plus year seeds Random, so every player gets the same plant for the same week,
-            // and consecutive years differ.
-            int index = weeks + DateTime.Now.Year;
+            // The week starts at midnight of the most recent FREEDAY, today if today is FREEDAY,
+            // as in grant. Weeks count from 0 at the first FREEDAY of the year the week started
+            // in, so a week started in late December keeps its number into January.
+            DateTime weekStarted = DateTime.Now.Date;
+            while (weekStarted.DayOfWeek != FREEDAY)
+                weekStarted = weekStarted.AddDays(-1);
+            int weeks = (weekStarted.DayOfYear - 1) / 7;
+            // Week plus the year it started in seeds Random, so every player gets the same plant
+            // for the same week, and consecutive years differ.
+            int index = weeks + weekStarted.Year;
             System.Random rand = new System.Random(index);
             // Enum order and count decide the pick; adding or reordering PlantType changes past
             // and future weekly plants.
