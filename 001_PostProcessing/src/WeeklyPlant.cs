@@ -5,16 +5,27 @@ public static class WeeklyPlant
 {
     public static DayOfWeek FREEDAY = DayOfWeek.Friday;
 
+    /// <summary>
+    /// Midnight of the most recent FREEDAY, which is today if today is FREEDAY.
+    /// </summary>
+    static DateTime weekStarted
+    {
+        get
+        {
+            DateTime day = DateTime.Now.Date;
+            while (day.DayOfWeek != FREEDAY)
+                day = day.AddDays(-1);
+            return day;
+        }
+    }
+
     public static PlantType plantOfTheWeek
     {
         get
         {
-            // The week starts at midnight of the most recent FREEDAY, today if today is FREEDAY,
-            // as in grant. Weeks count from 0 at the first FREEDAY of the year the week started
-            // in, so a week started in late December keeps its number into January.
-            DateTime weekStarted = DateTime.Now.Date;
-            while (weekStarted.DayOfWeek != FREEDAY)
-                weekStarted = weekStarted.AddDays(-1);
+            DateTime weekStarted = WeeklyPlant.weekStarted;
+            // Weeks count from 0 at the first FREEDAY of the year the week started in, so a week
+            // started in late December keeps its number into January.
             int weeks = (weekStarted.DayOfYear - 1) / 7;
             // Week plus the year it started in seeds Random, so every player gets the same plant
             // for the same week, and consecutive years differ.
@@ -36,11 +47,7 @@ public static class WeeklyPlant
         if (datapasser == null)
             datapasser = DataPasser.instance;
 
-        DateTime weekStarted = DateTime.Now.Date;
-        while (weekStarted.DayOfWeek != FREEDAY)
-            weekStarted = weekStarted.AddDays(-1);
-        // Time elapsed since midnight of the most recent FREEDAY, which is today if today is
-        // FREEDAY.
+        // Time elapsed since this week started.
         TimeSpan weekSinceStart = DateTime.Now - weekStarted;
         TimeSpan lastFreeSeedlingDeltaTime = DateTime.Now - datapasser.lastFreeSeedling;
         // A claim made after this week's start is nearer than the week start, so the seed was
