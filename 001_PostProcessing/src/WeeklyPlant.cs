@@ -23,10 +23,14 @@ public static class WeeklyPlant
     {
         get
         {
+            // The day the week started on, and its year's 1 January, so a week started in late
+            // December keeps last year's number and seed into January.
             DateTime weekStarted = WeeklyPlant.weekStarted;
-            // Weeks count from 0 at the first FREEDAY of the year the week started in, so a week
-            // started in late December keeps its number into January.
-            int weeks = (weekStarted.DayOfYear - 1) / 7;
+            System.DateTime startOfYear = new DateTime(weekStarted.Year, 1, 1);
+            // Shifts day-of-year, counted from 0, so week boundaries fall on FREEDAY. Example: Jan 1
+            // on a Monday (1), FREEDAY Friday (5), Friday Jan 5 gives 4 + 1 - 5 = 0, week 0; Friday
+            // Jan 12 gives 7, week 1.
+            int weeks = (weekStarted.DayOfYear - 1 + (int)startOfYear.DayOfWeek - (int)FREEDAY) / 7;
             // Week plus the year it started in seeds Random, so every player gets the same plant
             // for the same week, and consecutive years differ.
             int index = weeks + weekStarted.Year;
