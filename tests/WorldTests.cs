@@ -154,7 +154,7 @@ public class WorldTests : Game
 		Assert.Same(paid.GetComponent<Image>().sprite, n.popup.x1plants[0].plantImage.sprite);
 	}
 
-	// Job 12: with no save Boot goes to Title (the promotion has expired), with a save to Pot
+	// Job 12: with no save Boot goes to Title (the promotion has expired), with a save to Pot; a passer read before its own Awake is kept across scenes
 	[Fact]
 	public void BootChoosesScene()
 	{
@@ -163,6 +163,10 @@ public class WorldTests : Game
 		Restart();
 		Boot();
 		Assert.Equal("Pot", Scene);
+		Restart();
+		EngineHost.Build(() => { new GameObject("DataPasser").AddComponent<DataPasser>(); Assert.NotNull(DataPasser.instance); });
+		Load("Title");
+		Assert.True(DataPasser.instance);
 	}
 
 	// Job 12: the back key in Pot toggles the quit prompt or closes the seedling panel, leaves Nursery for Pot, steps back from a selection scene, elsewhere toggles the prompt

@@ -76,7 +76,7 @@ public class DataPasser : MonoBehaviour
     }
 
     void Awake () {
-        if (instance_ != null) {
+        if (instance_ != null && instance_ != this) {
             Destroy(gameObject);
             return;
         }
