@@ -16,7 +16,7 @@ public class SaveTests : Game
 	static void Save(DataManager d) { d.Save(); Frames(3); }
 	static void RunTo(float t) { while (Time.timeSinceLevelLoad < t) EngineHost.Frame(0.5f); }
 
-	[Fact] // job 1: a new pot of the chosen kind stands planted with 20 tufts, the picks, and is saved
+	[Fact] // job 1: a new pot of the chosen kind stands planted with 20 tufts, the picks, and is saved; a save that fails does not stop the next
 	public void NewPotIsLaidOutAndSaved()
 	{
 		DataManager d = NewPot(2, 3, "Cacti");
@@ -27,6 +27,16 @@ public class SaveTests : Game
 		Assert.True(d.potAnimator.potModels[1].activeSelf);
 		Assert.Equal("Cacti", d.potNameTextBox.text);
 		Assert.All(new[] { "planterInfo.dat", "sc.dat", "settings.dat" }, f => Assert.True(File.Exists(F(f))));
+		Selector selector = d.selector;
+		d.selector = null;
+		Save(d); // fails before the file is written
+		d.selector = selector;
+		File.Delete(F("planterInfo.dat"));
+		Directory.CreateDirectory(F("planterInfo.dat"));
+		Save(d); // the file can't be created
+		Directory.Delete(F("planterInfo.dat"));
+		Save(d);
+		Assert.True(File.Exists(F("planterInfo.dat")));
 	}
 
 	[Fact] // job 1: starters that find no free spot are left out of the pot and of the save
@@ -117,7 +127,6 @@ public class SaveTests : Game
 		for (int i = 1; i <= 2; i++)
 		{
 			Resume();
-			GC.Collect(); GC.WaitForPendingFinalizers(); // the quit ends the process, which closes the file mobileLoad left open
 			Assert.True(EngineHost.quitRequested);
 			Assert.Equal(i, PlayerPrefs.GetInt("crashCount"));
 			Assert.Equal("not a save", File.ReadAllText(F("planterInfo.dat")));

@@ -226,6 +226,7 @@ public class DataManager : MonoBehaviour
 			Resources.UnloadUnusedAssets();
 		}
 
+		Coroutine serializing = null;
 		try{
 			DATA = new PlanterData();
 			DATA.dict = new Dictionary<string, object>();
@@ -320,7 +321,7 @@ public class DataManager : MonoBehaviour
 				d["rotY"] = q.y;
 				d["rotZ"] = q.z;
 			}
-			StartCoroutine(serialize());
+			serializing = StartCoroutine(serialize());
 
 			SaveSeedCounts(seedpasser);
 
@@ -337,6 +338,8 @@ public class DataManager : MonoBehaviour
 		catch (System.Exception e)
 		{
 			Debug.Log("Message " + e.Message);
+			// Once serialize has started, it clears DATA itself.
+			if(serializing == null) DATA = null;
 		}
 
 		string locksName = "/l.dat";
@@ -418,6 +421,8 @@ public class DataManager : MonoBehaviour
 		catch (System.Exception e)
 		{
 			Debug.Log("Message " + e.Message);
+			if(FILE != null) FILE.Close();
+			DATA = null;
 		}
 	}
 	private IEnumerator closeFile()
@@ -890,6 +895,7 @@ public class DataManager : MonoBehaviour
 					Debug.Log("load unsuccessful: data corrupted? " + e.Message + "\n crash count = " + cc);
 					PlayerPrefs.SetInt("crashCount", cc);
 					PlayerPrefs.Save();
+					file.Close();
 					#if !UNITY_EDITOR
 						Application.Quit();
 					#endif
@@ -939,8 +945,11 @@ public class DataManager : MonoBehaviour
 							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupBb.dat", (bool)true);
 					}
 
-					File.Copy(Application.persistentDataPath + backupSeedCount, 
-						Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_back.dat", (bool)true);
+					if(File.Exists(Application.persistentDataPath + backupSeedCount))
+					{
+						File.Copy(Application.persistentDataPath + backupSeedCount, 
+							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_back.dat", (bool)true);
+					}
 		
 					if(File.Exists(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 					{
