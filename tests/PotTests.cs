@@ -105,7 +105,7 @@ public class PotTests : Game
 		return d.GetComponent<UIManager>().replenishUI;
 	}
 
-	[Fact] // job 6: only the kind in stock is listed; choosing it counts 2; releases on free spots plant; the last closes the panel
+	[Fact] // job 6: only the kind in stock is listed; choosing it counts 2; releases on free spots plant; the last closes the panel; UnGhost gives each renderer its own materials back
 	public void PlantingSeedlings()
 	{
 		DataManager d = Pot();
@@ -124,6 +124,15 @@ public class PotTests : Game
 		Assert.All(Plants(d), p => Assert.True(p.isPlanted() && !p.isGhosted() && p.transform.position.y == 0));
 		Assert.Equal(0, SeedPasser.instance.seedCount[PlantType.SEMPERVIVUM]);
 		Assert.False(ui.gameObject.activeSelf);
+		Plant g = Find<PlantManager>().instantiate(PlantType.SEMPERVIVUM);
+		g.plantFlower.gameObject.SetActive(true);
+		SkinnedMeshRenderer leaves = g.animator.GetComponent<SkinnedMeshRenderer>(), petals = g.plantFlower.gameObject.AddComponent<SkinnedMeshRenderer>();
+		petals.sharedMaterials = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
+		Material[] leafMats = leaves.materials, petalMats = petals.materials;
+		g.Ghost(Find<PlantManager>().ghostMaterial);
+		g.UnGhost();
+		Assert.Equal(leafMats, leaves.materials);
+		Assert.Equal(petalMats, petals.materials);
 	}
 
 	[Fact] // the ghost follows the finger, tinted ok on a free spot; a release on a plant or past the rim plants nothing and tints it blocked

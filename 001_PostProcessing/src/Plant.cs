@@ -115,7 +115,7 @@ public class Plant : MonoBehaviour
 	public int colorOpt = 0;
 	public int modelOpt = 0;
 	
-	public Material[] _unghostedMats;
+	public Dictionary<SkinnedMeshRenderer, Material[]> _unghostedMats = new Dictionary<SkinnedMeshRenderer, Material[]>();
 	public Material[] _ghostedMats;
 	private bool ghosted = false;
 
@@ -133,9 +133,7 @@ public class Plant : MonoBehaviour
 			for(int i = 0; i < skinnedMeshRenderers.Length; i++) {
 				SkinnedMeshRenderer skinnedMeshRenderer = skinnedMeshRenderers[i];
 				if(skinnedMeshRenderer.gameObject != null) {
-					// Only the last renderer's materials survive here, and UnGhost puts that one
-					// array back on every renderer.
-					_unghostedMats = skinnedMeshRenderer.materials;
+					_unghostedMats[skinnedMeshRenderer] = skinnedMeshRenderer.materials;
 
 					_ghostedMats = new Material[skinnedMeshRenderer.materials.Length];
 					for(int j = 0; j < _ghostedMats.Length; j++) {
@@ -159,9 +157,9 @@ public class Plant : MonoBehaviour
 			SkinnedMeshRenderer skinnedMeshRenderer = skinnedMeshRenderers[i];
 			if(skinnedMeshRenderer.gameObject != null) {
 				if(ghosted) {
-					skinnedMeshRenderer.materials = _unghostedMats;
+					skinnedMeshRenderer.materials = _unghostedMats[skinnedMeshRenderer];
 				} else {
-					_unghostedMats = skinnedMeshRenderer.materials;
+					_unghostedMats[skinnedMeshRenderer] = skinnedMeshRenderer.materials;
 				}
 			}
 		}
@@ -313,7 +311,7 @@ public class Plant : MonoBehaviour
         	SkinnedMeshRenderer skinnedMeshRenderer = skinnedMeshRenderers[i];
         	if(skinnedMeshRenderer.gameObject != null) {
 	        	skinnedMeshRenderer.materials = _colorOptions[colorOpt]._materials;
-	        	_unghostedMats = skinnedMeshRenderer.materials;
+	        	_unghostedMats[skinnedMeshRenderer] = skinnedMeshRenderer.materials;
 	        }
         }
 
@@ -355,9 +353,9 @@ public class Plant : MonoBehaviour
 			death_colorLerpPct = pctDead;
 			death_animLerp = pctDead * pctDead;
             if(water > 70) {
-                // An overwatered plant resumes part way through Die: water 85 gives 1, water 77.5
-                // gives 0.25.
-                death_animLerp = Mathf.Pow((water - 70) / 15f, 2);
+                // An overwatered plant resumes part way through Die, as Update sets it: water 100
+                // gives 1, water 85 gives 0.25.
+                death_animLerp = Mathf.Pow((water - 70) / 30f, 2);
             }
             if(hasMatured) {
 				animator.Play("Die", 0, death_animLerp);
