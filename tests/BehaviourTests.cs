@@ -24,6 +24,8 @@ public class BehaviourTests : Game
 		Assert.Equal(photo, first.location);
 		album.unload();
 		Assert.NotSame(first, album.texture2D);
+		Frames(1);
+		Assert.True(first.pic == null); // the unloaded texture is destroyed
 		Make<Screenshot>("Shot");
 		EngineHost.SetKeys(KeyCode.Space);
 		Frames(2);
@@ -106,7 +108,7 @@ public class BehaviourTests : Game
 		Assert.Equal(0f, Quaternion.Angle(before, spin.transform.rotation));
 	}
 
-	// Job 17: DestroyAfterTimer after its lifetime; DisableIfFirstPlay only on first play; DisableOnMobile components or object; ChangeAnimSpeedTo
+	// Job 17: DestroyAfterTimer after its lifetime; DisableIfFirstPlay only on first play; DisableOnMobile components or object on mobile only; ChangeAnimSpeedTo
 	[Fact]
 	public void StartupBehaviours()
 	{
@@ -117,6 +119,10 @@ public class BehaviourTests : Game
 		EngineHost.Build(() => Make<DisableIfFirstPlay>("First").targets = new[] { targets[0] });
 		DataPasser.instance.lastFreeSeedling = DateTime.Now;
 		EngineHost.Build(() => Make<DisableIfFirstPlay>("Later").targets = new[] { targets[1] });
+		DisableOnMobile desktop = Make<DisableOnMobile>("Desktop");
+		Frames(1);
+		Assert.True(desktop.enabled && desktop.gameObject.activeSelf);
+		EngineHost.SetPlatform(RuntimePlatform.Android);
 		DisableOnMobile parts = Make<DisableOnMobile>("Parts"), whole = Make<DisableOnMobile>("Whole");
 		parts.justDisableComponents = true;
 		Rotate other = parts.gameObject.AddComponent<Rotate>();

@@ -39,10 +39,14 @@ public class AlbumPhoto {
     }
 
     /// <summary>
-    /// Drops the reference only; the next texture2D access reads the file again.
+    /// Destroys the texture; the next texture2D access reads the file again.
     /// </summary>
     public void unload()
     {
+        if(_texture2D != null)
+        {
+            Object.Destroy(_texture2D.pic);
+        }
         _texture2D = null;
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Application, Time, PlayerPrefs and Debug (not Unity's code). The persistent
 // data folder comes from the host (EngineHost.Reset), else UNITY_PERSISTENT_DATA_PATH, else a
 // folder under the user's local application data. Quit ends the host's frame loop after the frame.
+// The platform is a desktop player unless the host sets another (EngineHost.SetPlatform).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +29,12 @@ namespace UnityEngine
 		}
 
 		public static void Quit() { EngineHost.quitRequested = true; }
+
+		public static RuntimePlatform platform { get; internal set; }
+		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 	}
+
+	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
 	public static class Time
 	{

@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop (not Unity's code). Engine keeps the scene's objects and runs
 // their lifecycle; EngineHost is the host's side: one call runs one frame with a given step, the
-// input feed, focus changes, prefabs (assets that live outside the scene) and a reset between runs.
+// input feed, the platform, focus changes, prefabs (assets that live outside the scene) and a reset
+// between runs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,6 +43,7 @@ namespace UnityEngine
 			quitRequested = false;
 			Directory.CreateDirectory(persistentDataPath);
 			Application.dataFolder = persistentDataPath;
+			Application.platform = RuntimePlatform.LinuxPlayer;
 			PlayerPrefs.Reload();
 		}
 
@@ -58,6 +60,8 @@ namespace UnityEngine
 
 		/// <summary>The keys held from the next frame on; a key is "down" in the first frame it is held.</summary>
 		public static void SetKeys(params KeyCode[] held) { Input.held = new HashSet<KeyCode>(held); }
+
+		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
 
 		public static void Focus(bool focused) { Engine.Broadcast("OnApplicationFocus", focused); }
 
