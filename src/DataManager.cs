@@ -359,43 +359,43 @@ public class DataManager : MonoBehaviour
 					BackA = BackA.AddDays(1);
 					if(BackA < DateTime.Now)
 					{
-						File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", (bool)true);
+						File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", true);
 						if(File.Exists(dir + locksName))
 						{
-							File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupB.dat", (bool)true);
+							File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupB.dat", true);
 						}
-						File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupB.dat", (bool)true);
+						File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupB.dat", true);
 					}
 				} else {
 					BackB = BackB.AddDays(1);
 					if(BackB < DateTime.Now)
 					{
-						File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", (bool)true);
+						File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", true);
 						if(File.Exists(dir + locksName))
 						{
-							File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupA.dat", (bool)true);
+							File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupA.dat", true);
 						}
-						File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupA.dat", (bool)true);
+						File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupA.dat", true);
 					}
 				}
 
 			} else if(!File.Exists(dir + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat")){
 
-				File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", (bool)true);
+				File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", true);
 				if(File.Exists(dir + locksName))
 				{
-					File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupA.dat", (bool)true);
+					File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupA.dat", true);
 				}
-				File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupA.dat", (bool)true);
+				File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupA.dat", true);
 
 			} else if(!File.Exists(dir + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat")){
 
-				File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", (bool)true);
+				File.Copy(dir + saveName, dir + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", true);
 				if(File.Exists(dir + locksName))
 				{
-					File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupB.dat", (bool)true);
+					File.Copy(dir + locksName, dir + locksName.Replace( ".dat", string.Empty) + "_BackupB.dat", true);
 				}
-				File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupB.dat", (bool)true);
+				File.Copy(dir + seedCountName, dir + seedCountName.Replace( ".dat", string.Empty) + "_BackupB.dat", true);
 			} 
 		}
 
@@ -914,52 +914,52 @@ public class DataManager : MonoBehaviour
 				if(File.GetLastWriteTime(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_back.dat").AddDays(1) < DateTime.Now)
 				{
 					File.Copy(Application.persistentDataPath + saveName, 
-						Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_back.dat", (bool)true);
+						Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_back.dat", true);
 					
 					if(File.Exists(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 					{
 						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", 
-							Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupAa.dat", (bool)true);
+							Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupAa.dat", true);
 					}
 					if(File.Exists(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 					{
 						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", 
-							Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupBb.dat", (bool)true);
+							Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupBb.dat", true);
 					}
 
 
 					if(File.Exists(Application.persistentDataPath + backupLock))
 					{
 						File.Copy(Application.persistentDataPath + backupLock, 
-							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", (bool)true);
+							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", true);
 					}
 		
 					if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 					{
 						File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat", 
-							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupAa.dat", (bool)true);
+							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupAa.dat", true);
 					}
 					if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 					{
 						File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat", 
-							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupBb.dat", (bool)true);
+							Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupBb.dat", true);
 					}
 
 					if(File.Exists(Application.persistentDataPath + backupSeedCount))
 					{
 						File.Copy(Application.persistentDataPath + backupSeedCount, 
-							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_back.dat", (bool)true);
+							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_back.dat", true);
 					}
 		
 					if(File.Exists(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 					{
 						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat", 
-							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupAa.dat", (bool)true);
+							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupAa.dat", true);
 					}
 					if(File.Exists(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 					{
 						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupB.dat", 
-							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupBb.dat", (bool)true);
+							Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupBb.dat", true);
 					}
 				}
 
@@ -994,30 +994,30 @@ public class DataManager : MonoBehaviour
 				{
 					if(File.Exists(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 					{
-						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + saveName, (bool)true);
-						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupSeedCount, (bool)true);
+						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + saveName, true);
+						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupSeedCount, true);
 
 						if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupLock, true);
 						}
 						else if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, true);
 						}
 					}
 					else if(File.Exists(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 					{
-						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + saveName, (bool)true);
-						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupSeedCount, (bool)true);
+						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + saveName, true);
+						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupSeedCount, true);
 
 						if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupLock, true);
 						}
 						else if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, true);
 						}
 					}
 				}
@@ -1025,30 +1025,30 @@ public class DataManager : MonoBehaviour
 				{
 					if(File.Exists(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 					{
-						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + saveName, (bool)true);
-						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupSeedCount, (bool)true);
+						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + saveName, true);
+						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupSeedCount, true);
 
 						if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupB.dat", Application.persistentDataPath + backupLock, true);
 						}
 						else if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, true);
 						}
 					}
 					else if(File.Exists(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 					{
-						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + saveName, (bool)true);
-						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupSeedCount, (bool)true);
+						File.Copy(Application.persistentDataPath + saveName.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + saveName, true);
+						File.Copy(Application.persistentDataPath + backupSeedCount.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupSeedCount, true);
 
 						if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_BackupA.dat", Application.persistentDataPath + backupLock, true);
 						}
 						else if(File.Exists(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat"))
 						{
-							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, (bool)true);
+							File.Copy(Application.persistentDataPath + backupLock.Replace( ".dat", string.Empty) + "_back.dat", Application.persistentDataPath + backupLock, true);
 						}
 					}
 				}

@@ -252,7 +252,7 @@ public class Plant : MonoBehaviour
 
 			Transform parentTransform = animator.transform;
 
-			Transform newModel = (Transform)Instantiate(_modelOptions[modelOpt].meshData);
+			Transform newModel = Instantiate(_modelOptions[modelOpt].meshData);
 			newModel.parent = parentTransform.parent;
 			newModel.localPosition = parentTransform.localPosition;
 			newModel.localScale = parentTransform.localScale;
