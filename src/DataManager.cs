@@ -843,7 +843,7 @@ public class DataManager : MonoBehaviour
 						{
 							plant.plantFlower.matureFlower = (bool)d["matureFlower"];
 						}
-						plant.GetComponent<Plant>().firstStart = false;
+						plant.firstStart = false;
 
 
 

@@ -418,11 +418,10 @@ public class Plant : MonoBehaviour
 		transform.localRotation = Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.up);
 
 
-		Transform trans = transform;
 		Ray rayBox = new Ray(new Vector3(0, 0, 0),new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)));
 		// Distance is averageRadius plus or minus a third, clamped so the collider stays inside
 		// MAX_RADIAL_POS.
-		trans.localPosition = rayBox.GetPoint(Mathf.Min(Mathf.Abs(averageRadius + Random.Range(-averageRadius / 3, averageRadius / 3)), MAX_RADIAL_POS - plantSphereCollider.radius * transform.localScale.x));
+		transform.localPosition = rayBox.GetPoint(Mathf.Min(Mathf.Abs(averageRadius + Random.Range(-averageRadius / 3, averageRadius / 3)), MAX_RADIAL_POS - plantSphereCollider.radius * transform.localScale.x));
 
 					
 		float overlapCheckTest = 0;
