@@ -17,7 +17,7 @@ public class DoActionWhenAllPlantsAreSated : MonoBehaviour
 	{
 		// Any plant below 35 water stops the check; with no plants the action fires.
 		foreach (Plant p in _plants) {
-			if (p.water < 35f)
+			if (p.water < Plant.SATED)
 				return;
 		}
 		// Invoked every frame while all plants stay watered, not just once.

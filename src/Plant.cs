@@ -352,10 +352,10 @@ public class Plant : MonoBehaviour
 			pctDead = 0;
 			death_colorLerpPct = pctDead;
 			death_animLerp = pctDead * pctDead;
-            if(water > 70) {
+            if(water > OVERWATERED) {
                 // An overwatered plant resumes part way through Die, as Update sets it: water 100
                 // gives 1, water 85 gives 0.25.
-                death_animLerp = Mathf.Pow((water - 70) / 30f, 2);
+                death_animLerp = Mathf.Pow((water - OVERWATERED) / 30f, 2);
             }
             if(hasMatured) {
 				animator.Play("Die", 0, death_animLerp);
