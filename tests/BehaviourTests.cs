@@ -13,7 +13,7 @@ public class BehaviourTests : Game
 {
 	static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
-	// Job 14: a new pot's photo is written and AlbumPhoto loads it, again after unload; Space writes a 4x screenshot
+	// a new pot's photo is written and AlbumPhoto loads it, again after unload; Space writes a 4x screenshot
 	[Fact]
 	public void AlbumPhotoAndScreenshot()
 	{
@@ -33,7 +33,7 @@ public class BehaviourTests : Game
 		Assert.Equal(new[] { 2880, 5120 }, new[] { shot.width, shot.height });
 	}
 
-	// Job 15: DemoInventory fulfils the known id and logs an unknown one; each tangle hands back a fresh copy of its stored bytes
+	// DemoInventory fulfils the known id and logs an unknown one; each tangle hands back a fresh copy of its stored bytes
 	[Fact]
 	public void PurchasesFulfilAndTangles()
 	{
@@ -51,7 +51,7 @@ public class BehaviourTests : Game
 		}
 	}
 
-	// Job 16: one material per shader name, named after the name's last part; an unknown shader throws; Dispose destroys them all
+	// one material per shader name, named after the name's last part; an unknown shader throws; Dispose destroys them all
 	[Fact]
 	public void MaterialFactoryCachesAndDisposes()
 	{
@@ -70,7 +70,7 @@ public class BehaviourTests : Game
 		Assert.True(factory.Get("Standard"));
 	}
 
-	// Job 17: Background spins its children by the parent's turn; Billboard faces the camera; Rotate spins unless touched
+	// Background spins its children by the parent's turn; Billboard faces the camera; Rotate spins unless touched
 	[Fact]
 	public void TransformBehaviours()
 	{
@@ -108,7 +108,7 @@ public class BehaviourTests : Game
 		Assert.Equal(0f, Quaternion.Angle(before, spin.transform.rotation));
 	}
 
-	// Job 17: DestroyAfterTimer after its lifetime; DisableIfFirstPlay only on first play; DisableOnMobile components or object on mobile only; ChangeAnimSpeedTo
+	// DestroyAfterTimer after its lifetime; DisableIfFirstPlay only on first play; DisableOnMobile components or object on mobile only; ChangeAnimSpeedTo
 	[Fact]
 	public void StartupBehaviours()
 	{
@@ -139,7 +139,7 @@ public class BehaviourTests : Game
 		Assert.False(timer);
 	}
 
-	// Job 17: AlphaThrob bounces the alpha while the panel is open; PlantLoop's preview pauses then takes the next colour; the wheel's keys drive its motion amount
+	// AlphaThrob bounces the alpha while the panel is open; PlantLoop's preview pauses then takes the next colour; the wheel's keys drive its motion amount
 	[Fact]
 	public void AnimatedBehaviours()
 	{
@@ -185,7 +185,7 @@ public class BehaviourTests : Game
 		Assert.Equal(-0.25f, blur.material.GetFloat("_MotionAmount"));
 	}
 
-	// Job 17: the sated action fires each frame only while every plant has 35 water; the deletion prompt shows the plant's name or kind and picture
+	// the sated action fires each frame only while every plant has 35 water; the deletion prompt shows the plant's name or kind and picture
 	[Fact]
 	public void PotBehaviours()
 	{

@@ -22,7 +22,7 @@ public class PotTests : Game
 	}
 	DataManager Pot() { Random.InitState(7); return NewPot(); }
 
-	[Fact] // job 5: Water spritzes the selected plant and saves, not the pot; water falls at THIRST_RATE an hour, scaled by the growth curve of water
+	[Fact] // Water spritzes the selected plant and saves, not the pot; water falls at THIRST_RATE an hour, scaled by the growth curve of water
 	public void PlantIsWateredAndDrinks()
 	{
 		DataManager d = Pot();
@@ -105,7 +105,7 @@ public class PotTests : Game
 		return d.GetComponent<UIManager>().replenishUI;
 	}
 
-	[Fact] // job 6: only the kind in stock is listed; choosing it counts 2; releases on free spots plant; the last closes the panel; UnGhost gives each renderer its own materials back
+	[Fact] // only the kind in stock is listed; choosing it counts 2; releases on free spots plant; the last closes the panel; UnGhost gives each renderer its own materials back
 	public void PlantingSeedlings()
 	{
 		DataManager d = Pot();
@@ -174,7 +174,7 @@ public class PotTests : Game
 		Assert.True(ui.upArrow.enabled);
 	}
 
-	[Fact] // job 7: a swipe far from the centre turns the rig
+	[Fact] // a swipe far from the centre turns the rig
 	public void SwipeTurnsRig()
 	{
 		Pot();
@@ -205,7 +205,7 @@ public class PotTests : Game
 		Assert.Equal(-12, cam.localPosition.z, 1);
 	}
 
-	[Fact] // job 8: a tap on a plant selects it and moves the view to it; typing a name renames it
+	[Fact] // a tap on a plant selects it and moves the view to it; typing a name renames it
 	public void TapAndRename()
 	{
 		DataManager d = Pot();

@@ -16,7 +16,7 @@ public class SaveTests : Game
 	static void Save(DataManager d) { d.Save(); Frames(3); }
 	static void RunTo(float t) { while (Time.timeSinceLevelLoad < t) EngineHost.Frame(0.5f); }
 
-	[Fact] // job 1: a new pot of the chosen kind stands planted with 20 tufts, the picks, and is saved; a save that fails does not stop the next
+	[Fact] // a new pot of the chosen kind stands planted with 20 tufts, the picks, and is saved; a save that fails does not stop the next
 	public void NewPotIsLaidOutAndSaved()
 	{
 		DataManager d = NewPot(2, 3, "Cacti");
@@ -39,7 +39,7 @@ public class SaveTests : Game
 		Assert.True(File.Exists(F("planterInfo.dat")));
 	}
 
-	[Fact] // job 1: starters that find no free spot are left out of the pot and of the save
+	[Fact] // starters that find no free spot are left out of the pot and of the save
 	public void CrowdedLayoutDropsUnplacedStarters()
 	{
 		UnityEngine.Random.InitState(3);
@@ -51,7 +51,7 @@ public class SaveTests : Game
 		Assert.Equal(n, Plants(Resume()).Length);
 	}
 
-	[Fact] // job 2: the same pot comes back paused; play catches up an hour of drinking; a focus loss saves
+	[Fact] // the same pot comes back paused; play catches up an hour of drinking; a focus loss saves
 	public void ResumeBringsPotBackAndCatchesUp()
 	{
 		DataManager d = NewPot(3, 5, "Back");
@@ -75,7 +75,7 @@ public class SaveTests : Game
 		Assert.Empty(EngineHost.errors);
 	}
 
-	[Fact] // job 2: growth, maturity, pot, name, seeds and sound come back; no save while paused; autosave at 15 s then every 30 s; reload after 30 min away
+	[Fact] // growth, maturity, pot, name, seeds and sound come back; no save while paused; autosave at 15 s then every 30 s; reload after 30 min away
 	public void ResumeRestoresStateAndSaveTiming()
 	{
 		UnityEngine.Random.InitState(1);
@@ -116,7 +116,7 @@ public class SaveTests : Game
 		Assert.True(Find<DataManager>().playbackUI.enabled);
 	}
 
-	[Fact] // job 3: a corrupt save quits twice and stays; the third start restores the backup and goes to LostDataRecap
+	[Fact] // a corrupt save quits twice and stays; the third start restores the backup and goes to LostDataRecap
 	public void CorruptSaveQuitsTwiceThenRestoresBackup()
 	{
 		DataManager d = NewPot();
@@ -139,7 +139,7 @@ public class SaveTests : Game
 		Assert.Equal(count, Plants(Find<DataManager>()).Length);
 	}
 
-	[Fact] // job 3: backup A, then B, then the older one is replaced only once the newer is a day old
+	[Fact] // backup A, then B, then the older one is replaced only once the newer is a day old
 	public void BackupsAlternateDaily()
 	{
 		DataManager d = NewPot();
@@ -161,7 +161,7 @@ public class SaveTests : Game
 		Assert.True(File.GetLastWriteTime(a) > now.AddMinutes(-1));
 	}
 
-	[Fact] // job 3: loadPlayerPrefBackups rewrites sc.dat and l.dat from PlayerPrefs, which the next start reads, or into the live passers
+	[Fact] // loadPlayerPrefBackups rewrites sc.dat and l.dat from PlayerPrefs, which the next start reads, or into the live passers
 	public void PlayerPrefBackupsRewriteSeedsAndKeys()
 	{
 		NewPot();
@@ -181,7 +181,7 @@ public class SaveTests : Game
 		Assert.True(DataPasser.instance.hasCatKey);
 	}
 
-	[Fact] // job 4: environments 2 and 1 keep their own save slots and get the cat and the grove
+	[Fact] // environments 2 and 1 keep their own save slots and get the cat and the grove
 	public void EnvironmentsHaveOwnSlotsAndProps()
 	{
 		Boot(); DataPasser.instance.EnviromentNumber = 2; Scenes.MakePicks(1, 4, "Cats"); Frames(5);
@@ -191,7 +191,7 @@ public class SaveTests : Game
 		Assert.True(File.Exists(F("planterInfo1.dat")) && Has("Grove(Clone)") && !Has("CatHead(Clone)"));
 	}
 
-	[Fact] // job 4: Environment leads to the picked slot (with its props); a new run takes the newest slot; Back from an environment pick returns to the slot it left
+	[Fact] // Environment leads to the picked slot (with its props); a new run takes the newest slot; Back from an environment pick returns to the slot it left
 	public void NewestSlotIsTakenWhenNoneAsked()
 	{
 		DataManager d = NewPot(1, 4, "Home");
@@ -221,7 +221,7 @@ public class SaveTests : Game
 		Assert.False(Has("Apartments(Clone)"));
 	}
 
-	[Fact] // job 4: a repot keeps the plants with the new pot and name; Back undoes a repot or environment pick, else steps back a scene
+	[Fact] // a repot keeps the plants with the new pot and name; Back undoes a repot or environment pick, else steps back a scene
 	public void RepotAndBack()
 	{
 		NewPot(1, 4, "Old");
@@ -259,7 +259,7 @@ public class SaveTests : Game
 		Assert.Equal("PlantSelection", Scene);
 	}
 
-	[Fact] // job 13: restart is offered only once every plant is dead; the restart flow makes a new pot in place of the old
+	[Fact] // restart is offered only once every plant is dead; the restart flow makes a new pot in place of the old
 	public void RestartOfferedWhenAllDeadAndMakesNewPot()
 	{
 		UnityEngine.Random.InitState(2);

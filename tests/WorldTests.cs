@@ -17,7 +17,7 @@ public class WorldTests : Game
 		for (int i = 0; i < m.effects.Length; i++) Assert.Equal(i == index, m.effects[i].instance.activeSelf);
 	}
 
-	// Job 9: the Pot's DayManager follows the clock; a set hour blends sun, reflected light and sky between the settings
+	// the Pot's DayManager follows the clock; a set hour blends sun, reflected light and sky between the settings
 	[Fact]
 	public void DayColoursFollowTheClock()
 	{
@@ -32,7 +32,7 @@ public class WorldTests : Game
 		Near(new Color(1f, 0.8f, 0.7f), day.skybox.GetColor("_Tint"));
 	}
 
-	// Job 9 rules: blends wrap across midnight before and after it; SeamlessLoop turns the rig and wraps the hour
+	// blends wrap across midnight before and after it; SeamlessLoop turns the rig and wraps the hour
 	[Fact]
 	public void DayWrapsAtMidnightAndSeamlessLoop()
 	{
@@ -51,7 +51,7 @@ public class WorldTests : Game
 		Assert.InRange(Quaternion.Angle(before, rig.rotation), 0.99f, 1.01f);
 	}
 
-	// Job 10: one effect (or none) per Pot load as stored; no roll before nextRandomEvent; a shown effect is cleared on the next roll
+	// one effect (or none) per Pot load as stored; no roll before nextRandomEvent; a shown effect is cleared on the next roll
 	[Fact]
 	public void RandomEffectPerLoad()
 	{
@@ -69,7 +69,7 @@ public class WorldTests : Game
 		Assert.Equal(-1, PlayerPrefs.GetInt("currentEvent"));
 	}
 
-	// Job 10 rules: an effect out of season, or night-only by day, is never rolled; an in-season one is, a third of the time
+	// an effect out of season, or night-only by day, is never rolled; an in-season one is, a third of the time
 	[Fact]
 	public void RandomEffectOnlyWhenPossible()
 	{
@@ -98,7 +98,7 @@ public class WorldTests : Game
 	static Nursery Nursery() { Load("Nursery"); return Find<Nursery>(); }
 	static int Count(PlantType t) { return SeedPasser.instance.seedCount[t]; }
 
-	// Job 11: the weekly plant is granted once a week: popup, count, sc.dat and l.dat; not again after a restart
+	// the weekly plant is granted once a week: popup, count, sc.dat and l.dat; not again after a restart
 	[Fact]
 	public void WeeklyPlantOncePerWeek()
 	{
@@ -116,7 +116,7 @@ public class WorldTests : Game
 		Assert.Equal(1, Count(week));
 	}
 
-	// Job 11 rule: the week starts at Friday midnight: a claim just after it blocks, one just before it does not
+	// the week starts at Friday midnight: a claim just after it blocks, one just before it does not
 	[Fact]
 	public void WeeklyPlantWeekStartsFriday()
 	{
@@ -131,7 +131,7 @@ public class WorldTests : Game
 		Assert.InRange((DateTime.Now - DataPasser.instance.lastFreeSeedling).TotalSeconds, 0, 5);
 	}
 
-	// Job 11: the encyclopedia shows text and price or the weekly offer; the promotion count stays hidden; the popup skips "Random" entries
+	// the encyclopedia shows text and price or the weekly offer; the promotion count stays hidden; the popup skips "Random" entries
 	[Fact]
 	public void EncyclopediaAndPopup()
 	{
@@ -154,7 +154,7 @@ public class WorldTests : Game
 		Assert.Same(paid.GetComponent<Image>().sprite, n.popup.x1plants[0].plantImage.sprite);
 	}
 
-	// Job 12: with no save Boot goes to Title (the promotion has expired), with a save to Pot; a passer read before its own Awake is kept across scenes
+	// with no save Boot goes to Title (the promotion has expired), with a save to Pot; a passer read before its own Awake is kept across scenes
 	[Fact]
 	public void BootChoosesScene()
 	{
@@ -169,7 +169,7 @@ public class WorldTests : Game
 		Assert.True(DataPasser.instance);
 	}
 
-	// Job 12: the back key in Pot toggles the quit prompt or closes the seedling panel, leaves Nursery for Pot, steps back from a selection scene, elsewhere toggles the prompt
+	// the back key in Pot toggles the quit prompt or closes the seedling panel, leaves Nursery for Pot, steps back from a selection scene, elsewhere toggles the prompt
 	[Fact]
 	public void BackKeyInEachScene()
 	{
@@ -199,7 +199,7 @@ public class WorldTests : Game
 		Assert.True(EngineHost.quitRequested);
 	}
 
-	// Job 12: keys and the last free seedling come back after a restart; an unreadable l.dat is dropped and keys follow the environment saves
+	// keys and the last free seedling come back after a restart; an unreadable l.dat is dropped and keys follow the environment saves
 	[Fact]
 	public void LocksComeBackAfterRestart()
 	{
